@@ -82,7 +82,7 @@ public class CharacterController : Collider
 
 public class AudioSource : Component
 {
-    public float volume;
+    public float volume = 1f;
 }
 
 public class HeaderAttribute : Attribute
