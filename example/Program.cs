@@ -7,7 +7,6 @@ using UnityEngine;
 var music = new GameObject("Music");
 var audio = music.AddComponent<AudioSource>();
 music.AddComponent<FadeInBkgMusic>();
-var zone = new GameObject("Zone").AddComponent<Collider>();
 var agent = new GameObject("Agent").AddComponent<TEST1>();
 // Set in the scene, as in the inspector: fast enough that a short run loops the route.
 agent.speed = 30;
@@ -17,8 +16,6 @@ system.AddComponent<unhide>();
 
 Player.Send("Awake");
 Player.Send("Start");
-// The agent starts inside the zone, so its entry comes before the first Update.
-agent.gameObject.SendMessage("OnTriggerEnter", zone);
 
 for (int frame = 1; Console.ReadLine() is string line; frame++)
 {

@@ -14,7 +14,7 @@ public class TEST1 : MonoBehaviour
     private CharacterController controller;
     private Vector3 StartPos;
 
-    private void OnTriggerEnter(Collider other)
+    private void Start()
     {
         // 记录起始位置
         StartPos = transform.position;
@@ -30,7 +30,7 @@ public class TEST1 : MonoBehaviour
         }
 
         // 目标点初始化
-        target = new GameObject("AITarget").transform;
+        if (target == null) target = new GameObject("AITarget").transform;
         target.position = transform.position;
     }
 

@@ -36,11 +36,11 @@ public class GameObject : Object
     }
 
     // Calls the method of that name on each component that has one, private or not.
-    public void SendMessage(string message, params object[] args)
+    public void SendMessage(string message)
     {
         foreach (var component in components.ToArray())
         {
-            component.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(component, args);
+            component.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(component, null);
         }
     }
 }
@@ -72,9 +72,7 @@ public class MonoBehaviour : Component
     }
 }
 
-public class Collider : Component { }
-
-public class CharacterController : Collider
+public class CharacterController : Component
 {
     // No collision: the floor is the scene's.
     public void Move(Vector3 motion) { transform.position = transform.position + motion; }
@@ -148,7 +146,7 @@ public static class Cursor
     public static bool visible;
 }
 
-// The player loop: the host sends Awake, Start and trigger entries, then runs the frames.
+// The player loop: the host sends Awake and Start, then runs the frames.
 public static class Player
 {
     public static List<GameObject> scene = new List<GameObject>();

@@ -11,11 +11,11 @@ public class JobTests
         Time.timeScale = 1;
     }
 
-    // An agent at the origin that has entered a trigger zone.
+    // An agent at the origin that has started.
     static TEST1 Agent()
     {
         var agent = new GameObject("Agent").AddComponent<TEST1>();
-        agent.gameObject.SendMessage("OnTriggerEnter", new GameObject("Zone").AddComponent<Collider>());
+        agent.gameObject.SendMessage("Start");
         return agent;
     }
 
