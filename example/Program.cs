@@ -11,7 +11,7 @@ var agent = new GameObject("Agent").AddComponent<TEST1>();
 // Set in the scene, as in the inspector: fast enough that a short run loops the route.
 agent.speed = 30;
 var system = new GameObject("System");
-system.AddComponent<timesclae>();
+system.AddComponent<timescale>();
 system.AddComponent<unhide>();
 
 Player.Send("Awake");

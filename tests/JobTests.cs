@@ -75,7 +75,7 @@ public class JobTests
     {
         var agent = Agent();
         var audio = Music();
-        new GameObject("System").AddComponent<timesclae>();
+        new GameObject("System").AddComponent<timescale>();
         Player.Send("Awake");
         Player.Send("Start");
         Player.Frame(0.1f, KeyCode.P);

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-public class timesclae : MonoBehaviour
+public class timescale : MonoBehaviour
 {
 
     void Start()
