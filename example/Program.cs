@@ -7,7 +7,7 @@ using UnityEngine;
 var music = new GameObject("Music");
 var audio = music.AddComponent<AudioSource>();
 music.AddComponent<FadeInBkgMusic>();
-var agent = new GameObject("Agent").AddComponent<TEST1>();
+var agent = new GameObject("Agent").AddComponent<AIPatrol>();
 // Set in the scene, as in the inspector: fast enough that a short run loops the route.
 agent.speed = 30;
 var system = new GameObject("System");

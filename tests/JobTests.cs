@@ -12,9 +12,9 @@ public class JobTests
     }
 
     // An agent at the origin that has started.
-    static TEST1 Agent()
+    static AIPatrol Agent()
     {
-        var agent = new GameObject("Agent").AddComponent<TEST1>();
+        var agent = new GameObject("Agent").AddComponent<AIPatrol>();
         agent.gameObject.SendMessage("Start");
         return agent;
     }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class TEST1 : MonoBehaviour
+public class AIPatrol : MonoBehaviour
 {
     [Header("Setting")]
     public Transform[] waypoints = new Transform[0];
